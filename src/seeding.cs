@@ -1,0 +1,47 @@
+using UnityEngine;
+
+
+using DG.Tweening;
+public class seeding : MonoBehaviour {
+    /// <summary>
+    /// count is static and shared by every seeding instance, and each instance's Start resets it.
+    /// </summary>
+    private static int count = 0;
+    public Vector3 v;
+    public float total=299;
+    public int level;
+    GameManager gm;
+    // Use this for initialization
+    void Start ()
+    {
+        count = 0;        
+         gm = FindObjectOfType<GameManager>();
+      
+    }
+
+    // Update is called once per frame
+    void Update ()
+    {
+		
+	}
+
+    private void OnTriggerEnter(Collider other)
+    {
+        if (other.gameObject.tag == "Seeding")
+        {
+            other.gameObject.tag = "Un";
+           
+            other.gameObject.transform.DOScale(v, 5).SetEase(Ease.OutBounce);
+            count++;
+            // Float division by total. With the default total of 299, 299 seeds already show 100%.
+            float temp = (count / (float)total) * 100;
+            gm.ProgressText.DOText((int)temp + "%", 0).SetEase(Ease.Linear);
+            // Completes on the 300th seed, one past total.
+            if (count > total)
+            {
+                gm.LevelComplete();
+            }
+
+        }
+    }
+}

@@ -1,0 +1,76 @@
+using UnityEngine;
+
+public class smartTrriger : MonoBehaviour
+{
+    SmartParkingHandler[] S;
+    public bool allow;
+    bool check;
+    // Use this for initialization
+    void Start ()
+    {
+        // Handlers are only found on levels 7, 8 and 10. Elsewhere S stays null, so hold, stop and
+        // rehold must not be called there.
+        if (Preferences.Instance.Level == 7 || Preferences.Instance.Level == 8  || Preferences.Instance.Level == 10)
+        {
+            S = FindObjectsOfType<SmartParkingHandler>();
+        }
+        allow = false;
+        check = false;
+    }
+	
+	// Update is called once per frame
+	void Update ()
+    {
+        
+    }
+
+    public void hold()
+    {
+        if(!allow)
+        {
+            // Needs at least 8 handlers. If any is animating, nothing starts, and check stays true
+            // until stop().
+            for (int i = 0; i < 8; i++)
+            {
+                if (S[i].animationBool)
+                {
+                    check = true;
+                }
+            }
+            if (!check)
+            {
+                for (int i = 0; i < S.Length; i++)
+                {
+                    S[i].stop = false;
+                    S[i].startMachine();
+                    allow = true;
+                }
+            }
+        }
+    }
+
+    public void stop()
+    {
+        allow = false;
+        for (int i = 0; i < S.Length; i++)
+        {
+            S[i].stop = true;
+        }
+        check = false;
+    }
+    /// <summary>
+    /// Restarts every handler without checking animationBool.
+    /// </summary>
+    public void rehold()
+    {
+        if (!allow)
+        {
+            for (int i = 0; i < S.Length; i++)
+            {
+                S[i].stop = false;
+                S[i].restartMachine();
+            }
+            allow = true;
+        }
+    }
+}
