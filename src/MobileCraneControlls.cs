@@ -5,7 +5,7 @@ using UnityStandardAssets.CrossPlatformInput;
 public class MobileCraneControlls : MonoBehaviour 
 {	
 
-	public MobileCran mc;
+	public MobileCrane mc;
 	GameManager gm;
 
 	public AudioClip clipRope;
