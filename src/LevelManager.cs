@@ -1265,7 +1265,8 @@ public class LevelManager : MonoBehaviour
     public IEnumerator RCCcameraSetting(float distance, float height, float time)
     {
         yield return new WaitForSeconds(time);
-
+        gm.RCCcamera.GetComponent<RCC_Camera>().TPSDistance = distance;
+        gm.RCCcamera.GetComponent<RCC_Camera>().TPSHeight = height;
     }
     /// <summary>
     /// Sets mass and drag after waiting time seconds. Even with time 0 the change only lands after

@@ -33,6 +33,7 @@ public class ObjectsPicker : MonoBehaviour
 		// Tagged objects are parented to the picker and slide to its origin over one second.
 		if (other.gameObject.tag == "Pick") 
 		{
+			otherObject = other;
 			other.gameObject.transform.SetParent (pickerPosition.transform);
 			other.gameObject.transform.DOLocalMove (new Vector3 (0, 0, 0), 1);
 			// Relies on sv, which is assigned one second after Start; an earlier pick throws.
