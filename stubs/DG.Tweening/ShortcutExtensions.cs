@@ -20,32 +20,17 @@ namespace DG.Tweening
 
         public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration)
         {
-            return FloatTween(target, () => target.localPosition.x, x =>
-            {
-                Vector3 v = target.localPosition;
-                v.x = x;
-                target.localPosition = v;
-            }, endValue, duration, false);
+            return LocalMoveAxis(target, 0, endValue, duration);
         }
 
         public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration)
         {
-            return FloatTween(target, () => target.localPosition.y, y =>
-            {
-                Vector3 v = target.localPosition;
-                v.y = y;
-                target.localPosition = v;
-            }, endValue, duration, false);
+            return LocalMoveAxis(target, 1, endValue, duration);
         }
 
         public static Tweener DOLocalMoveZ(this Transform target, float endValue, float duration)
         {
-            return FloatTween(target, () => target.localPosition.z, z =>
-            {
-                Vector3 v = target.localPosition;
-                v.z = z;
-                target.localPosition = v;
-            }, endValue, duration, false);
+            return LocalMoveAxis(target, 2, endValue, duration);
         }
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
@@ -114,6 +99,17 @@ namespace DG.Tweening
             return DOTween.Create(target, duration, () => { },
                 p => target.text = text.Substring(0, Math.Min(text.Length, Math.Max(0, (int)(text.Length * p)))),
                 () => target.text = text);
+        }
+
+        // Tweens one axis of the local position (0 x, 1 y, 2 z) and leaves the others as they are.
+        static Tweener LocalMoveAxis(Transform target, int axis, float endValue, float duration)
+        {
+            return FloatTween(target, () => target.localPosition[axis], a =>
+            {
+                Vector3 v = target.localPosition;
+                v[axis] = a;
+                target.localPosition = v;
+            }, endValue, duration, false);
         }
 
         static Tweener FloatTween(object target, DOGetter<float> get, DOSetter<float> set, float end, float duration, bool snapping)

@@ -334,16 +334,6 @@ namespace UnityEngine
             invokes.Add(new InvokeCall { owner = owner, method = method, due = time + delay, repeat = repeat });
         }
 
-        internal static void CancelInvokes(MonoBehaviour owner, string method)
-        {
-            invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return invokes.Any(i => i.owner == owner && i.method == method);
-        }
-
         static void RunInvokes()
         {
             foreach (InvokeCall call in invokes.OrderBy(i => i.due).ToList())
@@ -381,17 +371,6 @@ namespace UnityEngine
             routines.Add(r);
             Advance(r);
             return r.handle;
-        }
-
-        internal static void StopCoroutines(MonoBehaviour owner)
-        {
-            foreach (Routine r in routines)
-            {
-                if (r.owner == owner)
-                {
-                    r.handle.done = true;
-                }
-            }
         }
 
         static bool Waiting(Routine r)

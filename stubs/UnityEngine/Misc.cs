@@ -13,9 +13,7 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get { return Host.unscaledDeltaTime; } }
         public static float time { get { return Host.time; } }
         public static float unscaledTime { get { return Host.unscaledTime; } }
-        public static float realtimeSinceStartup { get { return Host.unscaledTime; } }
         public static float fixedDeltaTime { get { return 0.02f; } }
-        public static int frameCount { get { return Host.frameCount; } }
 
         public static float timeScale
         {
@@ -69,43 +67,14 @@ namespace UnityEngine
             values[key] = value;
         }
 
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            return values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            values[key] = value;
-        }
-
         public static string GetString(string key, string defaultValue = "")
         {
             return values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
         }
 
-        public static void SetString(string key, string value)
-        {
-            values[key] = value;
-        }
-
-        public static bool HasKey(string key)
-        {
-            return values.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            values.Remove(key);
-        }
-
         public static void DeleteAll()
         {
             values.Clear();
-        }
-
-        public static void Save()
-        {
         }
     }
 
@@ -137,9 +106,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
-        Space = 32,
-        Alpha0 = 48,
         Alpha1 = 49,
         Alpha2 = 50,
         Alpha3 = 51,
@@ -195,11 +161,8 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public class HeaderAttribute : Attribute
     {
-        public readonly string header;
-
         public HeaderAttribute(string header)
         {
-            this.header = header;
         }
     }
 
@@ -219,7 +182,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger;
 
         // The size of the box the stand-in physics tests, before the object's lossyScale.
         internal virtual Vector3 BoxSize
@@ -242,18 +204,9 @@ namespace UnityEngine
     {
     }
 
-    [Flags]
     public enum RigidbodyConstraints
     {
         None = 0,
-        FreezePositionX = 2,
-        FreezePositionY = 4,
-        FreezePositionZ = 8,
-        FreezeRotationX = 16,
-        FreezeRotationY = 32,
-        FreezeRotationZ = 64,
-        FreezePosition = 14,
-        FreezeRotation = 112,
         FreezeAll = 126
     }
 
@@ -274,11 +227,6 @@ namespace UnityEngine
         {
         }
 
-        public Material(Material source)
-        {
-            color = source.color;
-            name = source.name;
-        }
     }
 
     public class Renderer : Component
@@ -347,6 +295,7 @@ namespace UnityEngine
         {
             startedAt = float.NegativeInfinity;
         }
+
     }
 
     public class Animator : Behaviour

@@ -4,12 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space
-    {
-        World,
-        Self
-    }
-
     public class Transform : Component
     {
         Transform parentTransform;
@@ -33,11 +27,6 @@ namespace UnityEngine
         public Transform GetChild(int index)
         {
             return children[index];
-        }
-
-        public Transform root
-        {
-            get { return parentTransform == null ? this : parentTransform.root; }
         }
 
         public void SetParent(Transform p)
@@ -99,11 +88,6 @@ namespace UnityEngine
             return new Vector3(Divide(v.x, localScale.x), Divide(v.y, localScale.y), Divide(v.z, localScale.z));
         }
 
-        public Vector3 TransformDirection(Vector3 d)
-        {
-            return rotation * d;
-        }
-
         public Vector3 position
         {
             get { return parentTransform == null ? localPosition : parentTransform.TransformPoint(localPosition); }
@@ -133,19 +117,9 @@ namespace UnityEngine
             get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); }
         }
 
-        public Vector3 forward
-        {
-            get { return rotation * Vector3.forward; }
-        }
-
         public void Translate(Vector3 translation)
         {
             position += rotation * translation;
-        }
-
-        public void Translate(Vector3 translation, Space relativeTo)
-        {
-            position += relativeTo == Space.Self ? rotation * translation : translation;
         }
 
         public void Rotate(Vector3 eulers)
