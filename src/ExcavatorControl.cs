@@ -38,57 +38,30 @@ public class ExcavatorControl : MonoBehaviour
     /// </summary>
     void FixedUpdate()
     {
-        #region Body Rotation
-        switch (StateBody)
-        {
-        case 1:
-            angle = body.localEulerAngles.y;
-            // Maps 0..360 to -180..180 so the limits can be negative; 350 becomes -10.
-            angle = (angle > 180) ? angle - 360 : angle;
-            if (angle < maxBody)
-            {
-                body.localEulerAngles += new Vector3(0, 0.4f, 0);
-            }
-            break;
-        case -1:
-            angle = body.localEulerAngles.y;
-            angle = (angle > 180) ? angle - 360 : angle;
-            if (angle > minBody)
-            {
-                body.localEulerAngles -= new Vector3(0, 0.4f, 0);
-            }
-            break;
-        }
-        #endregion
-
-        turnX(LBow, StateLBow, minLBow, maxLBow);
-        turnX(Arm, StateArm, minArm, maxArm);
-        turnX(Hand, StateHand, minHand, maxHand);
+        turn(body, 1, StateBody, minBody, maxBody);
+        turn(LBow, 0, StateLBow, minLBow, maxLBow);
+        turn(Arm, 0, StateArm, minArm, maxArm);
+        turn(Hand, 0, StateHand, minHand, maxHand);
     }
 
     /// <summary>
-    /// Same step and angle mapping as the body, on the local x axis.
+    /// Turns the part 0.4 degrees about its local axis (0 x, 1 y) toward max for state 1 and toward
+    /// min for -1, as MobileCrane turns its body and bow.
     /// </summary>
-    void turnX(Transform part, int state, float min, float max)
+    void turn(Transform part, int axis, int state, float min, float max)
     {
-        switch (state)
+        Vector3 step = Vector3.zero;
+        step[axis] = 0.4f;
+        angle = part.localEulerAngles[axis];
+        // Maps 0..360 to -180..180 so the limits can be negative; 350 becomes -10.
+        angle = (angle > 180) ? angle - 360 : angle;
+        if (state == 1 && angle < max)
         {
-        case 1:
-            angle = part.localEulerAngles.x;
-            angle = (angle > 180) ? angle - 360 : angle;
-            if (angle < max)
-            {
-                part.localEulerAngles += new Vector3(0.4f, 0, 0);
-            }
-            break;
-        case -1:
-            angle = part.localEulerAngles.x;
-            angle = (angle > 180) ? angle - 360 : angle;
-            if (angle > min)
-            {
-                part.localEulerAngles -= new Vector3(0.4f, 0, 0);
-            }
-            break;
+            part.localEulerAngles += step;
+        }
+        if (state == -1 && angle > min)
+        {
+            part.localEulerAngles -= step;
         }
     }
 }
