@@ -90,7 +90,7 @@ public static class Scenes
         Transform levels = new GameObject("Levels").transform;
         for (int i = 0; i < LevelCount; i++)
         {
-            SwitchVehicle sv = BuildSet("Level " + (i + 1), levels, new Vector3(1000f * i, 0f, 0f), sc);
+            SwitchVehicle sv = BuildSet("Level " + (i + 1), levels, new Vector3(1000f * i, 0f, 0f), sc, true);
             int[] hidden;
             if (hiddenParts.TryGetValue(i + 1, out hidden))
             {
@@ -123,7 +123,7 @@ public static class Scenes
             for (int s = 0; s < FarmStages; s++)
             {
                 string name = "Farm " + (g + 1) + " Stage " + (s + 1);
-                SwitchVehicle sv = BuildSet(name, farm, new Vector3(1000f * (FarmStages * g + s), 0f, 10000f), sc);
+                SwitchVehicle sv = BuildSet(name, farm, new Vector3(1000f * (FarmStages * g + s), 0f, 10000f), sc, false);
                 lm.farmLevels[g].Levels[s] = sv.gameObject;
                 lm.farmLevelsSV[g].Levels[s] = sv;
             }
@@ -204,7 +204,8 @@ public static class Scenes
     }
 
     // A level's (or farm stage's) root, inactive, holding its SwitchVehicle, vehicles, parts and markers.
-    static SwitchVehicle BuildSet(string name, Transform parent, Vector3 position, SwitchControl sc)
+    // A level's vehicles all stand in it; a farm stage shows only vehicle 0 until LevelManager shows the others.
+    static SwitchVehicle BuildSet(string name, Transform parent, Vector3 position, SwitchControl sc, bool allVehicles)
     {
         GameObject root = Make(name, parent, position);
         SwitchVehicle sv = root.AddComponent<SwitchVehicle>();
@@ -216,7 +217,7 @@ public static class Scenes
                 typeof(Rigidbody), typeof(RCC_CarControllerV3), typeof(BoxCollider));
             vehicle.tag = "Player";
             vehicle.GetComponent<RCC_CarControllerV3>().enabled = false;
-            vehicle.SetActive(v == 0);
+            vehicle.SetActive(allVehicles || v == 0);
             sv.vehicles[v] = vehicle;
         }
         sv.VehiclesParts = new GameObject[PartsPerSet];

@@ -52,14 +52,14 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows the level-complete screen and unlocks the next level; calling it again changes
-    /// nothing more.
+    /// Shows the level-complete screen and unlocks the next level, where LevelManager has one;
+    /// calling it again changes nothing more.
     /// </summary>
     public void LevelComplete()
     {
         levelCompleteScreen.SetActive(true);
         int next = Preferences.Instance.Level + 1;
-        if (Preferences.Instance.LevelUnlock < next)
+        if (Preferences.Instance.LevelUnlock < next && next <= FindObjectOfType<LevelManager>().Levels.Length)
         {
             Preferences.Instance.LevelUnlock = next;
         }

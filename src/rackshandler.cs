@@ -16,7 +16,7 @@ public class rackshandler : MonoBehaviour,IPointerClickHandler
     {
         stop = false;
         animationCount = 0;
-        limit = 0;
+        limit = places.Length;
         level = Preferences.Instance.Level;
         Invoke("lateget",1f);
     }
@@ -50,8 +50,8 @@ public class rackshandler : MonoBehaviour,IPointerClickHandler
     }
     /// <summary>
     /// Each place snaps to its pick's world rotation and position, then calls itself for the next
-    /// index. The chain stops only when animationCount equals limit exactly, so limit must be set
-    /// beforehand and must not exceed the lengths of picks and places.
+    /// index. Start sets limit to the number of places, so the chain stops after the last place;
+    /// picks must be as long as places.
     /// </summary>
     public void placeAnimationspeed(int index, float speed)
     {

@@ -166,25 +166,26 @@ public class LoadingWorkTests
     }
 
     [Fact]
-    public void RacksFillToTheLimitOnAClickAndPlaceItemsLoadsPartEight()
+    public void RacksFillEveryPlaceOnAClickThenStopAndPlaceItemsLoadsPartEight()
     {
         SwitchVehicle sv = Level(16);
         rackshandler racks = Racks("Racks", sv, 4);
         rackshandler items = Racks("Items", sv, 3);
         Host.Run(1.1f);
-        racks.limit = 3; // Start zeroes it and nothing in the game sets it: set as the Inspector would
         racks.OnPointerClick(new PointerEventData());
         Host.Run(0.2f);
         Assert.Equal(50f, racks.cam.farClipPlane);
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < 4; i++)
         {
             Assert.Same(racks.rack.transform, racks.places[i].transform.parent);
             Near(racks.picks[i].transform.position, racks.places[i].transform.position);
             Assert.Equal(90f, racks.places[i].transform.eulerAngles.y, 2);
         }
+        // The chain has ended after the last place, so a second start moves nothing.
+        racks.places[0].transform.position = Vector3.zero;
         racks.racksPlace();
         Host.Run(0.2f);
-        Assert.Same(sv.transform, racks.places[3].transform.parent);
+        Assert.Equal(Vector3.zero, racks.places[0].transform.position);
 
         items.placeItems(3, 1);
         Host.Step();
@@ -206,7 +207,6 @@ public class LoadingWorkTests
         SwitchVehicle sv = Level(10);
         rackshandler racks = Racks("Racks", sv, 2);
         Host.Run(1.1f);
-        racks.limit = 2;
         racks.racksPlace();
         Host.Run(0.2f);
         Assert.Same(sv.transform, racks.places[1].transform.parent);

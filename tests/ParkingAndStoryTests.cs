@@ -261,6 +261,7 @@ public class ParkingAndStoryTests
         Host.Run(1.1f);
         Assert.False(P(3).activeSelf);
         Assert.Same(sv.vehicles[2], Rcc.playerCar);
+        Assert.True(sv.vehicles[2].activeSelf);
         Assert.Equal(0.8f, sv.vehicles[2].GetComponent<Rigidbody>().drag);
         Assert.Equal(3, mui.currentPage);
 

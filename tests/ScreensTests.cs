@@ -63,7 +63,7 @@ public class ScreensTests
     }
 
     [Fact]
-    public void CoinsCountUnscaledThenTheNextLevelUnlocksNeverLowerAndPleaseWaitShowsForItsDelay()
+    public void CoinsCountUnscaledThenTheNextLevelUnlocksNeverLowerNorPastTheLastAndPleaseWaitShowsForItsDelay()
     {
         World.StartLevel(4);
         GameManager gm = Object.FindObjectOfType<GameManager>();
@@ -84,6 +84,17 @@ public class ScreensTests
         Preferences.Instance.LevelUnlock = 9;
         gm.LevelComplete();
         Assert.Equal(9, Preferences.Instance.LevelUnlock);
+        // The last level unlocks nothing past LevelManager's levels, so the next start plays it again.
+        Preferences.Instance.Level = 30;
+        Preferences.Instance.LevelUnlock = 30;
+        gm.LevelComplete();
+        Assert.Equal(30, Preferences.Instance.LevelUnlock);
+        Host.LoadScene("LoadingScene");
+        Assert.True(Host.RunUntil(() => Host.ActiveScene == "GamePlay", 20f));
+        Host.Step();
+        Assert.True(Object.FindObjectOfType<LevelManager>().Levels[29].activeSelf);
+        World.NoErrors();
+        gm = Object.FindObjectOfType<GameManager>();
         Time.timeScale = 1f;
         gm.delayPW = 1.5f;
         gm.pleaseWait();

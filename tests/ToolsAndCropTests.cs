@@ -176,6 +176,7 @@ public class ToolsAndCropTests
         RCC_Camera rcc = gm.RCCcamera.GetComponent<RCC_Camera>();
         Assert.True(gm.RCCcamera.activeSelf && !gm.freeLookCamera.activeSelf);
         Assert.Same(sv.vehicles[1], rcc.playerCar);
+        Assert.True(sv.vehicles[1].activeSelf);
         Assert.Equal(12f, rcc.TPSDistance);
         Assert.True(sv.vehicles[1].GetComponent<RCC_CarControllerV3>().enabled);
         Assert.True(gm.RCCbtn[0].GetComponent<Image>().enabled);
