@@ -12,7 +12,7 @@ public class Harvesting : MonoBehaviour
     int count;
     /// <summary>
     /// Shared by every Harvesting instance and reset in each Start; popuphaybale's shake callbacks
-    /// use it as the index of the next part to shake.
+    /// count up in it.
     /// </summary>
     private static int x = 0;
 
@@ -211,13 +211,12 @@ public class Harvesting : MonoBehaviour
                 for (int i = 2; i < 11; i++)
                 {
                   
+                    int part = i;
                     Vector3 dir = new Vector3(0.0f, 1.7f, 0.0f);
                     lm.farmLevelsSV[1].Levels[3].VehiclesParts[i].transform.DOScale(new Vector3(1.2f, 1.2f, 1.2f), 1f).SetEase(Ease.Linear).SetDelay(1).OnComplete(() =>
                     {
-                        // x is read when each scale tween finishes, not the loop's i, so parts
-                        // shake in completion order starting from index x; since the field is
-                        // static, another instance can shift the index.
-                        lm.farmLevelsSV[1].Levels[3].VehiclesParts[x].transform.DOShakePosition(1, dir, 1, 1, false);
+                        // Each part shakes once its own scale tween finishes.
+                        lm.farmLevelsSV[1].Levels[3].VehiclesParts[part].transform.DOShakePosition(1, dir, 1, 1, false);
                         x++;
                       
 

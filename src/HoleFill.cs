@@ -8,6 +8,7 @@ public class HoleFill : MonoBehaviour
     GameManager gm;
     SwitchVehicle sv;
     bool twoDrop;
+    int armsOver;
     // Start is called before the first frame update
     void Start()
     {
@@ -30,16 +31,21 @@ public class HoleFill : MonoBehaviour
         if (other.name == "Hand" || other.name == "Arm" || other.name == "LBow")
         {
             Debug.Log("EnnterR: " + other.name);
+            armsOver++;
             areaFill = true;
         }
     }
 
     /// <summary>
-    /// Any collider leaving clears the flag, including ones that never set it.
+    /// The flag clears once the last of those colliders has left; other colliders leave it as it is.
     /// </summary>
     private void OnTriggerExit(Collider other)
     {
-        areaFill = false;
+        if (other.name == "Hand" || other.name == "Arm" || other.name == "LBow")
+        {
+            armsOver--;
+            areaFill = armsOver > 0;
+        }
     }
     /// <summary>
     /// Does nothing unless the arm is in the area; the first drop lowers the sand to -0.85 and

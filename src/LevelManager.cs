@@ -1157,7 +1157,7 @@ public class LevelManager : MonoBehaviour
             playervehicles[curLevel - 1].Vehicles[currentVehcile].GetComponent<RCC_CarControllerV3>().enabled = true;
             gm.RCCcamera.SetActive(false);
             gm.freeLookCamera.SetActive(true);
-            gm.RCCcamera.GetComponent<RCC_Camera>().SetPlayerCar(playervehicles[curLevel - 1].Vehicles[currentVehcile]);
+            gm.freeLookCamera.GetComponent<FreeLookCam>().SetTarget(playervehicles[curLevel - 1].Vehicles[currentVehcile].transform);
             StartCoroutine(VehicleWeight(2500, 0.5f, playervehicles[curLevel - 1].Vehicles[currentVehcile], 0f));
 
         }

@@ -24,8 +24,7 @@ public class LiftScript : MonoBehaviour
     {
         lm = FindObjectOfType<LevelManager>();
         gm = FindObjectOfType<GameManager>();
-        // sv, sc and MUI are looked up after a two-second delay, so a trigger entering earlier
-        // hits a null sv.
+        // sv, sc and MUI are looked up after a two-second delay, or by a trigger entering earlier.
         Invoke(nameof(Lateget),2f);
         LIftbool = false;
         partbool = false;
@@ -45,6 +44,10 @@ public class LiftScript : MonoBehaviour
     {
         
         Debug.Log("Reached");
+        if (sv == null)
+        {
+            Lateget();
+        }
         sv.VehiclesParts[4].SetActive(false);
         sv.VehiclesParts[5].SetActive(false);
         gm.RCCcamera.SetActive(false);

@@ -42,7 +42,7 @@ public class ObjectsPicker : MonoBehaviour
 
 	}
 
-	void OnTriggerExist(Collider other)
+	void OnTriggerExit(Collider other)
 	{
 		picked = false;
 		pickerPosition.SetActive (false);

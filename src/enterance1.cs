@@ -42,9 +42,10 @@ public class enterance1 : MonoBehaviour
                 i= gm.FuelStick.gameObject.GetComponent<RectTransform>().localEulerAngles.z;
 
             }
-            // The level finishes once the needle passes 7 degrees.
+            // The level finishes once the needle passes 7 degrees, and the needle stops there.
             if (i > 7)
             {
+                fuelallow = false;
                 latelevelcomplete();
             }
         }

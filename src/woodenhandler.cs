@@ -37,16 +37,16 @@ public class woodenhandler : MonoBehaviour
         print("" + other.gameObject.tag);
         if (other.gameObject.tag == "woodentrriger")
         {            
-            // For counts 2 to 11, the previous arrow and trigger are hidden. For 0 and 1, only the
-            // current arrow is hidden.
+            // The current arrow and trigger are hidden, so the trigger counts only once.
             if (count > 1 && count < 12)
             {
-                arrows[count-1].SetActive(false);
-                trrigers[count - 1].SetActive(false);
+                arrows[count].SetActive(false);
+                trrigers[count].SetActive(false);
             }
             else
             {
                 arrows[count].SetActive(false);
+                trrigers[count].SetActive(false);
             }
                 
 

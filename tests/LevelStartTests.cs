@@ -105,20 +105,25 @@ public class LevelStartTests
     public void SwitchingDrivesOnLevelTwoParksOnLevelNineAndWeighsOnlyTheCraneOnLevelTen()
     {
         LevelManager lm = World.StartLevel(2);
-        Object.FindObjectOfType<SwitchControl>().SwitchVehicle();
+        GameManager gm = Object.FindObjectOfType<GameManager>();
+        SwitchControl sc = Object.FindObjectOfType<SwitchControl>();
+        sc.SwitchVehicle();
+        sc.SwitchVehicle();
         Host.Step();
-        GameObject car = lm.playervehicles[1].Vehicles[0];
+        GameObject car = lm.playervehicles[1].Vehicles[1];
         Assert.True(car.GetComponent<RCC_CarControllerV3>().enabled);
         Assert.Equal(2500f, car.GetComponent<Rigidbody>().mass);
+        Assert.True(gm.freeLookCamera.activeSelf);
+        Assert.Same(car.transform, gm.freeLookCamera.GetComponent<FreeLookCam>().Target);
 
         lm = World.StartLevel(9);
-        GameManager gm = Object.FindObjectOfType<GameManager>();
+        gm = Object.FindObjectOfType<GameManager>();
         Object.FindObjectOfType<SwitchControl>().SwitchVehicle();
         Assert.False(lm.playervehicles[8].Vehicles[0].GetComponent<RCC_CarControllerV3>().enabled);
         Assert.Same(lm.sv[8].VehiclesParts[0].transform, gm.freeLookCamera.GetComponent<FreeLookCam>().Target);
 
         lm = World.StartLevel(10);
-        SwitchControl sc = Object.FindObjectOfType<SwitchControl>();
+        sc = Object.FindObjectOfType<SwitchControl>();
         sc.SwitchVehicle();
         sc.SwitchVehicle();
         sc.SwitchVehicle();

@@ -283,6 +283,14 @@ public class LoadingWorkTests
         Assert.Equal(-0.3f, sand.localPosition.y, 3);
         Over(sv, hand, hole.transform.position, 0.1f);
         Assert.True(hole.areaFill);
+        // Another arm collider and a stone pass through while the hand stays over the hole.
+        foreach (string name in new[] { "Arm", "Stone" })
+        {
+            GameObject passing = At(name, hole.transform, Vector3.zero, null, true, typeof(BoxCollider));
+            Host.Step();
+            passing.transform.localPosition = new Vector3(0, 50, 0);
+            Host.Step();
+        }
         hole.FillSand();
         Host.Run(2.1f);
         Assert.Equal(-0.85f, sand.localPosition.y, 3);
@@ -310,6 +318,8 @@ public class LoadingWorkTests
         Host.Run(3.5f);
         Assert.Equal(-0.56f, hole.fillSand.transform.localPosition.y, 3);
         Assert.False(Gm.levelCompleteScreen.activeSelf);
+        Over(sv, hand, hole.transform.position + new Vector3(0, 0, 30), 0.1f);
+        Assert.False(hole.areaFill);
         World.NoErrors();
     }
 }

@@ -350,6 +350,10 @@ public class ParkingAndStoryTests
         Host.Run(0.4f);
         Assert.True(Done);
         Assert.Equal(10, Preferences.Instance.LevelUnlock);
+        // Completed once: the closed screen stays closed.
+        gm.levelCompleteScreen.SetActive(false);
+        Host.Step();
+        Assert.False(Done);
         World.NoErrors();
     }
 }
