@@ -147,8 +147,10 @@ public class MixerHoleFillerClass:MonoBehaviour{
 
 	void OnTriggerExit(Collider other){
 		Debug.Log("Exxitenter:");
-		// Any collider leaving clears area, not only the hand.
-		area = false;
+		// Only the hand leaving clears area.
+		if (other.name == "Hand") {
+			area = false;
+		}
 	}
 
 	public bool getArea(){

@@ -113,10 +113,14 @@ public class MachinesTests
         Assert.True(ex.SandMesh.activeSelf && ex.sandEffect.activeSelf);
         MoveTo(hand, hole);
         Assert.True(mixer.sandC);
+        GameObject stone = Make("Stone", root, 100f, 0f, 60f, typeof(BoxCollider));
+        MoveTo(stone, hole);
+        MoveTo(stone, sand);
+        Assert.True(mixer.getArea());
         Assert.False(ex.SandMesh.activeSelf || ex.sandEffect.activeSelf || mixer.sandAnimation.activeSelf);
         Assert.True(sv.VehiclesParts[3].activeSelf);
         MoveTo(hand, sand);
-        Assert.False(ex.SandMesh.activeSelf);
+        Assert.False(ex.SandMesh.activeSelf || mixer.getArea());
         MoveTo(hand, gravel);
         Assert.True(ex.gravelMesh.activeSelf);
         MoveTo(hand, hole);
