@@ -10,11 +10,6 @@ public class Harvesting : MonoBehaviour
     /// Number of harvested pieces; reset in Start and compared against total to end the phase.
     /// </summary>
     int count;
-    /// <summary>
-    /// Shared by every Harvesting instance and reset in each Start; popuphaybale's shake callbacks
-    /// count up in it.
-    /// </summary>
-    private static int x = 0;
 
     public GameObject Particle;
     public GameObject breakPrefab;
@@ -31,7 +26,6 @@ public class Harvesting : MonoBehaviour
          count = 0;
         gm = FindObjectOfType<GameManager>();
         lm = FindObjectOfType<LevelManager>();
-        x = 0;
         nonagain = false;
         count1 = 0;
         count2 = 0;
@@ -217,7 +211,6 @@ public class Harvesting : MonoBehaviour
                     {
                         // Each part shakes once its own scale tween finishes.
                         lm.farmLevelsSV[1].Levels[3].VehiclesParts[part].transform.DOShakePosition(1, dir, 1, 1, false);
-                        x++;
                       
 
                     });

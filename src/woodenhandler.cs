@@ -38,16 +38,8 @@ public class woodenhandler : MonoBehaviour
         if (other.gameObject.tag == "woodentrriger")
         {            
             // The current arrow and trigger are hidden, so the trigger counts only once.
-            if (count > 1 && count < 12)
-            {
-                arrows[count].SetActive(false);
-                trrigers[count].SetActive(false);
-            }
-            else
-            {
-                arrows[count].SetActive(false);
-                trrigers[count].SetActive(false);
-            }
+            arrows[count].SetActive(false);
+            trrigers[count].SetActive(false);
                 
 
             // Moves the piece to the matching pick pose over speed seconds. It is parented to
