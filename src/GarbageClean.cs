@@ -46,7 +46,7 @@ public class GarbageClean : MonoBehaviour
             c++;
             // Progress assumes exactly 21 pieces: for example c = 7 gives 33.3, shown as "33%"; c
             // = 21 gives 100.
-            value = (((float)c / (float)21) * 100f);
+            value = (((float)c / 21) * 100f);
 
             // sv is assigned 2 s after Start, so debris hit before then throws here after the
             // counter has already gone up.

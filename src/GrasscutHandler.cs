@@ -51,7 +51,7 @@ public class GrasscutHandler : MonoBehaviour
             count++;
             // With the default total of 338, cutting 169 pieces shows "50%". A total of 0 would
             // divide by zero.
-            float v = (((float)count / (float)total) * 100);
+            float v = (((float)count / total) * 100);
             gm.ProgressText.DOText(((int)v).ToString() + "%", 0).SetEase(Ease.Linear);
 
 

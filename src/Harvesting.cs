@@ -61,7 +61,7 @@ public class Harvesting : MonoBehaviour
       // Progress is the share of harvested pieces out of total, as a whole percent after the int
       // cast; with total 338, 169 pieces gives 50 and 337 gives 99, so 100% shows only on the last
       // piece.
-      float Progress = ((float)count / (float)total) * 100;
+      float Progress = ((float)count / total) * 100;
             gm.ProgressText.DOText(((int)Progress).ToString() + "%",0.0f).SetEase(Ease.Linear);
             // count > total-1 is count >= total; levelcompleteBool makes this branch run once even
             // if more pieces are hit after the goal.

@@ -65,8 +65,8 @@ public class LiftChild : MonoBehaviour
 
         transform.parent = obj.transform;
         obj.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
-        obj.gameObject.GetComponent<BoxCollider>().enabled = false;
-        Destroy(obj.gameObject.transform.parent.GetComponent<Rigidbody>());
+        obj.GetComponent<BoxCollider>().enabled = false;
+        Destroy(obj.transform.parent.GetComponent<Rigidbody>());
     }
 
     void Lateget()

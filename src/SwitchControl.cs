@@ -132,7 +132,7 @@ public class SwitchControl : MonoBehaviour
     {
         if (!pressdown)
         {
-            arm.GetComponent<Image>().sprite = down;
+            arm.sprite = down;
             arm.GetComponent<Animator>().enabled = false;
             pressdown = true;
             // Water and seeding tools tilt only to 5 degrees and switch on the child collider;
@@ -156,7 +156,7 @@ public class SwitchControl : MonoBehaviour
         }
         else
         {
-            arm.GetComponent<Image>().sprite = up;
+            arm.sprite = up;
             arm.GetComponent<Animator>().enabled = true;
             pressdown = false;
             if (sv.arm.name == "Water" || sv.arm.name == "seeding")

@@ -37,8 +37,8 @@ public class SwitchVehicle : MonoBehaviour
     void Start()
     {
         // Size first, then copy, because setArrayVehicles loops over the receiving array's length.
-        switchControlls.GetComponent<SwitchControl>().setArrayVehiclesSize(vehicles.Length);
-        switchControlls.GetComponent<SwitchControl>().setArrayVehicles(vehicles);
+        switchControlls.setArrayVehiclesSize(vehicles.Length);
+        switchControlls.setArrayVehicles(vehicles);
         Debug.Log("" + vehicles.Length);
         level = Preferences.Instance.Level;
         lm = FindObjectOfType<LevelManager>();
@@ -54,8 +54,8 @@ public class SwitchVehicle : MonoBehaviour
     IEnumerator lateStart()
     {
         yield return new WaitForSeconds(0.001f);
-        switchControlls.GetComponent<SwitchControl>().setArrayVehiclesSize(vehicles.Length);
-        switchControlls.GetComponent<SwitchControl>().setArrayVehicles(vehicles);
+        switchControlls.setArrayVehiclesSize(vehicles.Length);
+        switchControlls.setArrayVehicles(vehicles);
         Debug.Log("late switched");
     }
 

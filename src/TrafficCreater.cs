@@ -15,6 +15,6 @@ public class TrafficCreater : MonoBehaviour
     {
         // The int overload leaves out the max, so every entry can be picked.
         int selectRandomCar = Random.RandomRange(0, cars.Count);
-        var pipeSegment = Instantiate(cars[selectRandomCar], transform.position, transform.rotation, transform) as GameObject;
+        Instantiate(cars[selectRandomCar], transform.position, transform.rotation, transform);
     }
 }

@@ -45,7 +45,7 @@ public class Watering : MonoBehaviour
             other.gameObject.transform.DOScale(v1, 3f).SetEase(Ease.OutBounce); 
             count++;
             // Float division; with the default total, 170 spots show 50%.
-            float temp = ((float)count / (float)total) * 100;
+            float temp = ((float)count / total) * 100;
             gm.ProgressText.DOText((int)temp + "%", 0).SetEase(Ease.Linear);
             // The level completes when count reaches total, on the 340th spot by default.
             if (count > total - 1)

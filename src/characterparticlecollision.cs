@@ -30,13 +30,13 @@ public class characterparticlecollision : MonoBehaviour
             other.gameObject.tag = "Un";
             // The hit object needs a child with its own child. The child's renderer is hidden and
             // the grandchild grows.
-            GameObject scaleObj = other.gameObject.transform.GetChild(0).gameObject.transform.GetChild(0).gameObject;
+            GameObject scaleObj = other.gameObject.transform.GetChild(0).GetChild(0).gameObject;
             other.gameObject.transform.GetChild(0).gameObject.GetComponent<MeshRenderer>().enabled = false;
             // x and z stay from v, and only y is replaced by height.
             v = new Vector3(v.x,height,v.z);
             scaleObj.transform.DOScale(v, 1).SetEase(Ease.Linear);
             count++;
-            float temp = ((float)count / (float)total) * 100;
+            float temp = ((float)count / total) * 100;
             gm.ProgressText.DOText((int)temp + "%", 0).SetEase(Ease.Linear);
             if (count > total - 1)
             {

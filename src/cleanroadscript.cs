@@ -51,7 +51,7 @@ public class cleanroadscript : MonoBehaviour
             {
                 c++;
                 // The fixed total is 71 spots; 35 spots give 49%.
-                value = ((float)c / (float)71) * 100;
+                value = ((float)c / 71) * 100;
                 // VehiclesParts[2] must hold a Text and VehiclesParts[3] an Image, whose fill runs
                 // from 0 to 1.
                 sv.VehiclesParts[2].GetComponent<Text>().DOText((int)value + "%", 0.2f).SetEase(Ease.Linear);

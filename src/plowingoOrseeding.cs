@@ -28,9 +28,9 @@ public class plowingoOrseeding : MonoBehaviour
             other.gameObject.tag = "Un";
             // The spot's mesh is hidden and its first child bounces up to scale v over 3 s.
             other.gameObject.GetComponent<MeshRenderer>().enabled = false;
-            other.gameObject.transform.GetChild(0).transform.DOScale(v, 3).SetEase(Ease.OutBounce);
+            other.gameObject.transform.GetChild(0).DOScale(v, 3).SetEase(Ease.OutBounce);
             count++;
-            float temp = ((float)count / (float)total) * 100;
+            float temp = ((float)count / total) * 100;
             gm.ProgressText.DOText((int)temp + "%", 0).SetEase(Ease.Linear);
             // Completes on the total-th spot, the 318th by default.
             if (count > total - 1)

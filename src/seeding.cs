@@ -34,7 +34,7 @@ public class seeding : MonoBehaviour {
             other.gameObject.transform.DOScale(v, 5).SetEase(Ease.OutBounce);
             count++;
             // Float division by total. With the default total of 299, 299 seeds show 100%.
-            float temp = (count / (float)total) * 100;
+            float temp = (count / total) * 100;
             gm.ProgressText.DOText((int)temp + "%", 0).SetEase(Ease.Linear);
             // Completes on the total-th seed, the 299th by default.
             if (count > total - 1)

@@ -45,8 +45,8 @@ public class woodenhandler : MonoBehaviour
             // Moves the piece to the matching pick pose over speed seconds. It is parented to
             // VehiclesParts[4], so it rides with that part.
             placing[count].AddComponent<BoxCollider>();
-            placing[count].gameObject.transform.parent = null;
-            placing[count].gameObject.transform.SetParent(sv.VehiclesParts[4].transform);
+            placing[count].transform.parent = null;
+            placing[count].transform.SetParent(sv.VehiclesParts[4].transform);
             placing[count].transform.DORotate(pick[count].transform.eulerAngles, speed, RotateMode.Fast);
             placing[count].transform.DOMove(pick[count].transform.position, speed, false).OnComplete(() => {                
             });
