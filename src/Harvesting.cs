@@ -52,7 +52,6 @@ public class Harvesting : MonoBehaviour
             Particle.SetActive(true);
             other.gameObject.GetComponent<MeshRenderer>().enabled = false;
             Destroy(other.gameObject.GetComponent<BoxCollider>());
-            GameObject haybale_empty = other.gameObject.transform.parent.gameObject;
             count++;
             pos = other.transform.position;
             pos.y = pos.y + 2f;

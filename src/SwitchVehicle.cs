@@ -102,8 +102,6 @@ public class SwitchVehicle : MonoBehaviour
                 gm.BlackScreen.DOFade(0f, 2f).SetEase(Ease.Linear).OnComplete(() => {
                     gm.BlackScreen.gameObject.SetActive(false);
                 });
-                // This builds a wait object that is never yielded, so nothing here is delayed.
-                new WaitForSeconds(.5f);
                 VehiclesParts[2].SetActive(false);
                 VehiclesParts[5].SetActive(true);
                 VehiclesParts[6].SetActive(true);

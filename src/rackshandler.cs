@@ -63,12 +63,8 @@ public class rackshandler : MonoBehaviour,IPointerClickHandler
             places[index].transform.parent = null;
             places[index].transform.parent = rack.transform;
         }
-        Vector3 t = new Vector3(picks[index].transform.eulerAngles.x, picks[index].transform.eulerAngles.y, picks[index].transform.eulerAngles.z);
-        Vector3 t1 = new Vector3(picks[index].transform.position.x, picks[index].transform.position.y, picks[index].transform.position.z);
-        Vector3 t2 = new Vector3(picks[index].transform.localScale.x, picks[index].transform.localScale.y, picks[index].transform.localScale.z);
-
-        places[index].transform.DORotate(t, speed, RotateMode.Fast);
-        places[index].transform.DOMove(t1, speed).OnComplete(() => {
+        places[index].transform.DORotate(picks[index].transform.eulerAngles, speed, RotateMode.Fast);
+        places[index].transform.DOMove(picks[index].transform.position, speed).OnComplete(() => {
             animationCount++;
             // stop is only reset in Start, so once the chain ends neither method runs again.
             if (animationCount == limit)
@@ -91,12 +87,8 @@ public class rackshandler : MonoBehaviour,IPointerClickHandler
         // This overrides the rack parenting, so the place ends under VehiclesParts[8] on every
         // level. sv is needed, and it is only set one second after Start.
         places[index].transform.parent = sv.VehiclesParts[8].transform;
-        Vector3 t = new Vector3(picks[index].transform.eulerAngles.x, picks[index].transform.eulerAngles.y, picks[index].transform.eulerAngles.z);
-        Vector3 t1 = new Vector3(picks[index].transform.position.x, picks[index].transform.position.y, picks[index].transform.position.z);
-        Vector3 t2 = new Vector3(picks[index].transform.localScale.x, picks[index].transform.localScale.y, picks[index].transform.localScale.z);
-
-        places[index].transform.DORotate(t, speed, RotateMode.Fast);
-        places[index].transform.DOMove(t1, speed).OnComplete(() => {
+        places[index].transform.DORotate(picks[index].transform.eulerAngles, speed, RotateMode.Fast);
+        places[index].transform.DOMove(picks[index].transform.position, speed).OnComplete(() => {
             index++;
             if (index == Limit)
             {
