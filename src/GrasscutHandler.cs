@@ -30,10 +30,10 @@ public class GrasscutHandler : MonoBehaviour
         lm = FindObjectOfType<LevelManager>();
         MUI = FindObjectOfType<MissionUI>();
         stop = false;
-        Invoke("letget", 1f);
+        Invoke("lateget", 1f);
     }
 
-    void letget()
+    void lateget()
     {
         sv = FindObjectOfType<SwitchVehicle>();
     }

@@ -1133,32 +1133,32 @@ public class LevelManager : MonoBehaviour
 
     }
     /// <summary>
-    /// Activates vehicle currentVehcile for the current level, places it on its spawn marker and
+    /// Activates vehicle currentVehicle for the current level, places it on its spawn marker and
     /// hands it to the RCC camera. Some levels then switch to the free-look camera and set the
     /// vehicle's weight.
     /// </summary>
-    public void SetVehicleSpawn(int currentVehcile)
+    public void SetVehicleSpawn(int currentVehicle)
     {
-        Debug.Log("currentVehcile" + currentVehcile);
+        Debug.Log("currentVehicle" + currentVehicle);
         // The vehicle is activated before it is moved. The position and rotation copies use the
         // spawn marker at the same index, so both arrays must hold that index.
-        playervehicles[curLevel - 1].Vehicles[currentVehcile].SetActive(true);
-        playervehicles[curLevel - 1].Vehicles[currentVehcile].transform.position = playerSpawns[curLevel - 1].VehiclesSpawns[currentVehcile].transform.position;
-        playervehicles[curLevel - 1].Vehicles[currentVehcile].transform.rotation = playerSpawns[curLevel - 1].VehiclesSpawns[currentVehcile].transform.rotation;
+        playervehicles[curLevel - 1].Vehicles[currentVehicle].SetActive(true);
+        playervehicles[curLevel - 1].Vehicles[currentVehicle].transform.position = playerSpawns[curLevel - 1].VehiclesSpawns[currentVehicle].transform.position;
+        playervehicles[curLevel - 1].Vehicles[currentVehicle].transform.rotation = playerSpawns[curLevel - 1].VehiclesSpawns[currentVehicle].transform.rotation;
 
         // The RCC camera is given the car even on levels that then switch to free look, so
         // switching back to RCC later already has a target.
-        gm.RCCcamera.GetComponent<RCC_Camera>().SetPlayerCar(playervehicles[curLevel - 1].Vehicles[currentVehcile]);
+        gm.RCCcamera.GetComponent<RCC_Camera>().SetPlayerCar(playervehicles[curLevel - 1].Vehicles[currentVehicle]);
 
         if (Preferences.Instance.Level == 2)
         {
             // Level 2 turns the car controller back on and uses the lightest weight in this
             // method, 2500.
-            playervehicles[curLevel - 1].Vehicles[currentVehcile].GetComponent<RCC_CarControllerV3>().enabled = true;
+            playervehicles[curLevel - 1].Vehicles[currentVehicle].GetComponent<RCC_CarControllerV3>().enabled = true;
             gm.RCCcamera.SetActive(false);
             gm.freeLookCamera.SetActive(true);
-            gm.freeLookCamera.GetComponent<FreeLookCam>().SetTarget(playervehicles[curLevel - 1].Vehicles[currentVehcile].transform);
-            StartCoroutine(VehicleWeight(2500, 0.5f, playervehicles[curLevel - 1].Vehicles[currentVehcile], 0f));
+            gm.freeLookCamera.GetComponent<FreeLookCam>().SetTarget(playervehicles[curLevel - 1].Vehicles[currentVehicle].transform);
+            StartCoroutine(VehicleWeight(2500, 0.5f, playervehicles[curLevel - 1].Vehicles[currentVehicle], 0f));
 
         }
         if (Preferences.Instance.Level == 4)
@@ -1170,7 +1170,7 @@ public class LevelManager : MonoBehaviour
             gm.freeLookCamera.GetComponent<FreeLookCam>().SetTarget(playervehicles[3].Vehicles[0].transform);
             gm.freeLookCamera.GetComponent<ProtectCameraFromWallClip>().closestDistance = 20f;
             gm.freeLookCamera.GetComponent<FreeLookCam>().m_TiltMax = 90f;
-            StartCoroutine(VehicleWeight(5500, 0.5f, playervehicles[curLevel - 1].Vehicles[currentVehcile], 0f));
+            StartCoroutine(VehicleWeight(5500, 0.5f, playervehicles[curLevel - 1].Vehicles[currentVehicle], 0f));
 
         }
         if (Preferences.Instance.Level == 3)
@@ -1181,7 +1181,7 @@ public class LevelManager : MonoBehaviour
             gm.freeLookCamera.GetComponent<ProtectCameraFromWallClip>().closestDistance = 24f;
             gm.freeLookCamera.GetComponent<FreeLookCam>().m_TiltMax = 90f;
 
-            StartCoroutine(VehicleWeight(5500, 0.5f, playervehicles[curLevel - 1].Vehicles[currentVehcile], 0f));
+            StartCoroutine(VehicleWeight(5500, 0.5f, playervehicles[curLevel - 1].Vehicles[currentVehicle], 0f));
 
         }
         if (Preferences.Instance.Level == 5)
@@ -1192,7 +1192,7 @@ public class LevelManager : MonoBehaviour
             gm.freeLookCamera.GetComponent<ProtectCameraFromWallClip>().closestDistance = 20f;
             gm.freeLookCamera.GetComponent<FreeLookCam>().m_TiltMax = 90f;
 
-            StartCoroutine(VehicleWeight(5500, 0.5f, playervehicles[curLevel - 1].Vehicles[currentVehcile], 0f));
+            StartCoroutine(VehicleWeight(5500, 0.5f, playervehicles[curLevel - 1].Vehicles[currentVehicle], 0f));
 
         }
         if (Preferences.Instance.Level == 6)
@@ -1203,7 +1203,7 @@ public class LevelManager : MonoBehaviour
             gm.freeLookCamera.GetComponent<ProtectCameraFromWallClip>().closestDistance = 20f;
             gm.freeLookCamera.GetComponent<FreeLookCam>().m_TiltMax = 90f;
 
-            StartCoroutine(VehicleWeight(5500, 0.5f, playervehicles[curLevel - 1].Vehicles[currentVehcile], 0f));
+            StartCoroutine(VehicleWeight(5500, 0.5f, playervehicles[curLevel - 1].Vehicles[currentVehicle], 0f));
 
         }
         if (Preferences.Instance.Level == 7)
@@ -1214,7 +1214,7 @@ public class LevelManager : MonoBehaviour
             gm.freeLookCamera.GetComponent<ProtectCameraFromWallClip>().closestDistance = 20f;
             gm.freeLookCamera.GetComponent<FreeLookCam>().m_TiltMax = 90f;
 
-            StartCoroutine(VehicleWeight(5500, 0.5f, playervehicles[curLevel - 1].Vehicles[currentVehcile], 0f));
+            StartCoroutine(VehicleWeight(5500, 0.5f, playervehicles[curLevel - 1].Vehicles[currentVehicle], 0f));
 
         }
         if (Preferences.Instance.Level == 8)
@@ -1225,7 +1225,7 @@ public class LevelManager : MonoBehaviour
             gm.freeLookCamera.GetComponent<ProtectCameraFromWallClip>().closestDistance = 20f;
             gm.freeLookCamera.GetComponent<FreeLookCam>().m_TiltMax = 90f;
 
-            StartCoroutine(VehicleWeight(5500, 0.4f, playervehicles[curLevel - 1].Vehicles[currentVehcile], 0f));
+            StartCoroutine(VehicleWeight(5500, 0.4f, playervehicles[curLevel - 1].Vehicles[currentVehicle], 0f));
 
         }
         if (Preferences.Instance.Level == 9)
@@ -1239,8 +1239,8 @@ public class LevelManager : MonoBehaviour
 
             // On level 9 the car controller is switched off while the vehicle still gets its mass
             // and drag, so it stays a physics body that the player cannot drive.
-            playervehicles[curLevel - 1].Vehicles[currentVehcile].GetComponent<RCC_CarControllerV3>().enabled = false;
-            StartCoroutine(VehicleWeight(5500, 0.5f, playervehicles[curLevel - 1].Vehicles[currentVehcile], 0f));
+            playervehicles[curLevel - 1].Vehicles[currentVehicle].GetComponent<RCC_CarControllerV3>().enabled = false;
+            StartCoroutine(VehicleWeight(5500, 0.5f, playervehicles[curLevel - 1].Vehicles[currentVehicle], 0f));
 
         }
         if (Preferences.Instance.Level == 10)
@@ -1255,9 +1255,9 @@ public class LevelManager : MonoBehaviour
             sv[9].VehiclesParts[2].transform.localEulerAngles = new Vector3(0, 0, 0);
             // Exact, case-sensitive name match. Only the vehicle with this name is weighted, and
             // renaming it in the scene skips the weight change.
-            if (playervehicles[curLevel - 1].Vehicles[currentVehcile].name == "Moblie Crane New")
+            if (playervehicles[curLevel - 1].Vehicles[currentVehicle].name == "Moblie Crane New")
             {
-                StartCoroutine(VehicleWeight(5500, 0.5f, playervehicles[curLevel - 1].Vehicles[currentVehcile], 0f));
+                StartCoroutine(VehicleWeight(5500, 0.5f, playervehicles[curLevel - 1].Vehicles[currentVehicle], 0f));
 
             }
         }
@@ -1504,7 +1504,7 @@ public class LevelManager : MonoBehaviour
         public SwitchVehicle[] Levels;
     }
     /// <summary>
-    /// One level's spawnable vehicles. The index here is the currentVehcile passed to
+    /// One level's spawnable vehicles. The index here is the currentVehicle passed to
     /// SetVehicleSpawn.
     /// </summary>
     [System.Serializable]

@@ -16,8 +16,8 @@ public class LiftScript : MonoBehaviour
     SwitchVehicle sv;
     SwitchControl sc;
     MissionUI MUI;
-    bool LIftbool;
-    bool partbool;
+    bool liftRaised;
+    bool partRaised;
     public GameObject FortLiftPart;
     // Start is called before the first frame update
     void Start()
@@ -26,8 +26,8 @@ public class LiftScript : MonoBehaviour
         gm = FindObjectOfType<GameManager>();
         // sv, sc and MUI are looked up after a two-second delay, or by a trigger entering earlier.
         Invoke(nameof(Lateget),2f);
-        LIftbool = false;
-        partbool = false;
+        liftRaised = false;
+        partRaised = false;
     }
 
     // Update is called once per frame
@@ -67,24 +67,24 @@ public class LiftScript : MonoBehaviour
         MUI = FindObjectOfType<MissionUI>();
     }
     /// <summary>
-    /// Toggles between 7.75 and 0.5 local height over five seconds, flipping LIftbool each call
+    /// Toggles between 7.75 and 0.5 local height over five seconds, flipping liftRaised each call
     /// without waiting for the tween, and plays no sound.
     /// </summary>
     public void LiftUPDown()
     {
-        if (!LIftbool)
+        if (!liftRaised)
         {
             this.gameObject.transform.DOLocalMoveY(7.75f, 5f);
-            LIftbool = true;
+            liftRaised = true;
         }
         else
         {
             this.gameObject.transform.DOLocalMoveY(0.5f, 5f);
-            LIftbool = false;
+            liftRaised = false;
         }
     }
     /// <summary>
-    /// LiftUp and LiftDown ignore LIftbool, so mixing them with LiftUPDown can make its next toggle
+    /// LiftUp and LiftDown ignore liftRaised, so mixing them with LiftUPDown can make its next toggle
     /// move the wrong way.
     /// </summary>
     public void LiftUp()
@@ -106,20 +106,20 @@ public class LiftScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Toggles the platform part between 2.6 and 0.2244507 over two seconds; partbool is not
+    /// Toggles the platform part between 2.6 and 0.2244507 over two seconds; partRaised is not
     /// updated by liftPartUp or liftPartDown.
     /// </summary>
     public void LifpartUPDOWN()
     {
-        if (!partbool)
+        if (!partRaised)
         {
             FortLiftPart.transform.DOLocalMoveY(2.6f, 2f);
-            partbool = true;
+            partRaised = true;
         }
         else
         {
             FortLiftPart.transform.DOLocalMoveY(0.2244507f, 2f);
-            partbool = false;
+            partRaised = false;
         }
     }
 

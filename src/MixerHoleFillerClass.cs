@@ -180,13 +180,13 @@ public class MixerHoleFillerClass:MonoBehaviour{
 	/// <summary>
 	/// Switching twice returns to the same vehicle.
 	/// </summary>
-	void Swtichcar(){
+	void SwitchCar(){
 		sc.SwitchVehicle ();
 		sc.SwitchVehicle ();
 	}
 
 
-	void FillHOle(){
+	void FillHole(){
 
 	}
 

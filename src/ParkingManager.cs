@@ -44,7 +44,7 @@ public class ParkingManager : MonoBehaviour {
 			particles [0].SetActive (false);
             particles [1].SetActive (false);
             particles [2].SetActive (false);
-            Invoke("lateLevelComplate",1f);
+            Invoke("lateLevelComplete",1f);
 			return;
 
 		});
@@ -62,7 +62,7 @@ public class ParkingManager : MonoBehaviour {
         Invoke ("LateFil",0.5f);
 	}
 
-    void lateLevelComplate()
+    void lateLevelComplete()
     {
         gm.LevelComplete();
     }
@@ -77,7 +77,7 @@ public class ParkingManager : MonoBehaviour {
 		sv.VehiclesParts [6].transform.DOLocalMoveY (3.6f, 8f).OnComplete (() => {
 			sv.VehiclesParts [3].SetActive (false);
 			sv.VehiclesParts [4].SetActive (false);
-			Invoke ("lateLevelComplate", 7f);
+			Invoke ("lateLevelComplete", 7f);
 			return;
 		});
 	}
@@ -95,7 +95,7 @@ public class ParkingManager : MonoBehaviour {
 				sv.VehiclesParts [8].transform.DOLocalMoveY (-0.6f, 8f).OnComplete (() => {
 					sv.VehiclesParts [10].SetActive (false);
 					sv.VehiclesParts [11].SetActive (false);
-					Invoke("lateLevelComplate",2f);
+					Invoke("lateLevelComplete",2f);
 					return;
 				});
 				sv.VehiclesParts [18].transform.DOLocalMoveY (0.56f, 8f);
@@ -185,7 +185,7 @@ public class ParkingManager : MonoBehaviour {
 
 
 				// Level 7 completes only after a 22 second cutscene.
-				StartCoroutine(CheckTimeToFinisheD(22f));
+				StartCoroutine(CheckTimeToFinish(22f));
 			}
 			if(Preferences.Instance.Level == 8)
 			{
@@ -253,7 +253,7 @@ public class ParkingManager : MonoBehaviour {
 		#endregion
 	}
 
-	IEnumerator CheckTimeToFinisheD(float time)
+	IEnumerator CheckTimeToFinish(float time)
 	{
 		yield return new WaitForSeconds (time);
 		gm.LevelComplete();
@@ -275,7 +275,7 @@ public class ParkingManager : MonoBehaviour {
 
 
 
-	void LateOPenBrief(){
+	void LateOpenBrief(){
 		MUI.btnOpenBriefing();
 	}
 

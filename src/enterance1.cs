@@ -12,7 +12,7 @@ public class enterance1 : MonoBehaviour
     SwitchVehicle sv;
     MissionUI MUI;
     static bool fuelallow;
-    float i;
+    float needleAngle;
     // Use this for initialization
     void Start ()
     {
@@ -21,7 +21,7 @@ public class enterance1 : MonoBehaviour
         MUI = FindObjectOfType<MissionUI>();
         allow = false;
         fuelallow = false;
-        Invoke("letget", 1f);
+        Invoke("lateget", 1f);
     }
     private void Update()
     {
@@ -35,15 +35,15 @@ public class enterance1 : MonoBehaviour
             // 350 reads as -10 and the needle can be compared around zero.
             if (gm.FuelStick.gameObject.GetComponent<RectTransform>().localEulerAngles.z > 180)
             {
-               i= gm.FuelStick.gameObject.GetComponent<RectTransform>().localEulerAngles.z - 360;
+               needleAngle= gm.FuelStick.gameObject.GetComponent<RectTransform>().localEulerAngles.z - 360;
             }
             else
             {
-                i= gm.FuelStick.gameObject.GetComponent<RectTransform>().localEulerAngles.z;
+                needleAngle= gm.FuelStick.gameObject.GetComponent<RectTransform>().localEulerAngles.z;
 
             }
             // The level finishes once the needle passes 7 degrees, and the needle stops there.
-            if (i > 7)
+            if (needleAngle > 7)
             {
                 fuelallow = false;
                 latelevelcomplete();
@@ -51,7 +51,7 @@ public class enterance1 : MonoBehaviour
         }
     }
     
-    void letget()
+    void lateget()
     {
         sv = FindObjectOfType<SwitchVehicle>();
     }

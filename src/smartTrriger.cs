@@ -2,17 +2,17 @@ using UnityEngine;
 
 public class smartTrriger : MonoBehaviour
 {
-    SmartParkingHandler[] S;
+    SmartParkingHandler[] handlers;
     public bool allow;
     bool check;
     // Use this for initialization
     void Start ()
     {
-        // Handlers are only found on levels 7, 8 and 10. Elsewhere S stays null, so hold, stop and
-        // rehold must not be called there.
+        // Handlers are only found on levels 7, 8 and 10. Elsewhere handlers stays null, so hold, stop
+        // and rehold must not be called there.
         if (Preferences.Instance.Level == 7 || Preferences.Instance.Level == 8  || Preferences.Instance.Level == 10)
         {
-            S = FindObjectsOfType<SmartParkingHandler>();
+            handlers = FindObjectsOfType<SmartParkingHandler>();
         }
         allow = false;
         check = false;
@@ -32,17 +32,17 @@ public class smartTrriger : MonoBehaviour
             // until stop().
             for (int i = 0; i < 8; i++)
             {
-                if (S[i].animationBool)
+                if (handlers[i].animationBool)
                 {
                     check = true;
                 }
             }
             if (!check)
             {
-                for (int i = 0; i < S.Length; i++)
+                for (int i = 0; i < handlers.Length; i++)
                 {
-                    S[i].stop = false;
-                    S[i].startMachine();
+                    handlers[i].stop = false;
+                    handlers[i].startMachine();
                     allow = true;
                 }
             }
@@ -52,9 +52,9 @@ public class smartTrriger : MonoBehaviour
     public void stop()
     {
         allow = false;
-        for (int i = 0; i < S.Length; i++)
+        for (int i = 0; i < handlers.Length; i++)
         {
-            S[i].stop = true;
+            handlers[i].stop = true;
         }
         check = false;
     }
@@ -65,10 +65,10 @@ public class smartTrriger : MonoBehaviour
     {
         if (!allow)
         {
-            for (int i = 0; i < S.Length; i++)
+            for (int i = 0; i < handlers.Length; i++)
             {
-                S[i].stop = false;
-                S[i].restartMachine();
+                handlers[i].stop = false;
+                handlers[i].restartMachine();
             }
             allow = true;
         }

@@ -47,13 +47,13 @@ public class stonesHandler : MonoBehaviour
                 // the turned pose.
                 other.gameObject.AddComponent<BoxCollider>();
                 other.gameObject.AddComponent<Rigidbody>();
-                StartCoroutine(latedestory(other.gameObject, 2));
+                StartCoroutine(latedestroy(other.gameObject, 2));
                 Invoke("lateswitch", 2);
                 sv.VehiclesParts[6].SetActive(false);
             });
         }
     }
-    IEnumerator latedestory(GameObject obj, float time)
+    IEnumerator latedestroy(GameObject obj, float time)
     {
         yield return new WaitForSeconds(time);
         DestroyImmediate(obj);
