@@ -31,8 +31,6 @@ public class ExcavatorControl : MonoBehaviour
     public GameObject gravelMesh;
     public GameObject sandEffect;
 
-    float angle;
-
     /// <summary>
     /// Runs at the fixed physics rate, so every 0.4 degree step is per physics tick.
     /// </summary>
@@ -52,7 +50,7 @@ public class ExcavatorControl : MonoBehaviour
     {
         Vector3 step = Vector3.zero;
         step[axis] = 0.4f;
-        angle = part.localEulerAngles[axis];
+        float angle = part.localEulerAngles[axis];
         // Maps 0..360 to -180..180 so the limits can be negative; 350 becomes -10.
         angle = (angle > 180) ? angle - 360 : angle;
         if (state == 1 && angle < max)

@@ -34,11 +34,6 @@ namespace UnityEngine
             }
         }
 
-        public static void LogWarning(object message)
-        {
-            Log(message);
-        }
-
         public static void LogError(object message)
         {
             string line = message == null ? "Null" : message.ToString();
